@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace dradatro
 {
-	// {local:ImageResource name}: an image embedded in this assembly.
 	[ContentProperty(nameof(Source))]
 	public class ImageResourceExtension : IMarkupExtension
 	{

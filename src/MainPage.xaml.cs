@@ -65,6 +65,12 @@ namespace dradatro
 				await webView.FadeTo(0, 300);
 				restartButton.Opacity = 1;
 			}
+			else if (!Animating)
+			{
+				splash.FadeTo(0, 300);
+				await webView.FadeTo(1, 300);
+				splash.IsVisible = false;
+			}
 		}
 
 		public string getResource(string tag)

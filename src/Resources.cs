@@ -6,7 +6,6 @@ namespace dradatro
 	{
 	}
 
-	// Texts by tag, each by two-letter language code.
 	public class Resources : Dictionary<string, Resource>
 	{
 		public Resources()

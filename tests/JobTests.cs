@@ -6,7 +6,6 @@ using dradatro;
 using Xamarin.Forms;
 using Xunit;
 
-// One class: its tests share Forms and the environment, and run in turn.
 public class JobTests
 {
 	static JobTests()
@@ -87,6 +86,10 @@ public class JobTests
 		await Settle(3);
 		Assert.True(RetryShown);
 		Assert.Equal(3, _loads.Count);
+		_offline = false;
+		Loaded(_loads[0]);
+		await Task.Delay(500);
+		Assert.False(SplashShown);
 	}
 
 	[Theory]
