@@ -75,7 +75,7 @@ namespace dradatro
 
 		public string getResource(string tag)
 		{
-			var Culture = System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
+			var language = System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
 
 			string returnString = tag;
 			Resource resource;
@@ -83,7 +83,7 @@ namespace dradatro
 			{
 				// Falls back to "en" when there is no entry for the UI language. The tag itself is
 				// returned if the tag is unknown.
-				if (!resource.TryGetValue(Culture, out returnString))
+				if (!resource.TryGetValue(language, out returnString))
 					resource.TryGetValue("en", out returnString);
 			}
 			return returnString;
