@@ -6,9 +6,9 @@ using dradatro;
 using Xamarin.Forms;
 using Xunit;
 
-public class JobTests
+public class AppTests
 {
-	static JobTests()
+	static AppTests()
 	{
 		Forms.Init();
 	}
